@@ -133,7 +133,8 @@ static class Program
 				BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 				foreach (FieldInfo f in t.GetFields(flags)) line += " " + f.Name + "=" + Format(f.GetValue(c));
 				foreach (PropertyInfo p in t.GetProperties(flags))
-					if (p.GetIndexParameters().Length == 0) line += " " + p.Name + "=" + Format(p.GetValue(c));
+					if (p.GetIndexParameters().Length == 0 && p.GetMethod.GetBaseDefinition() == p.GetMethod)
+						line += " " + p.Name + "=" + Format(p.GetValue(c));
 			}
 			Console.WriteLine(line);
 		}

@@ -40,11 +40,11 @@ public class AudioController : MonoBehaviour {
 
 	IEnumerator VolumeUp(float time) {
 		float startTime = Time.time;
-		// With fadeTime zero the loop never runs and volume stays at zero.
 		while (Time.time < startTime + time) {
 			volume = Mathf.Lerp(0.0f, maxVolume, (Time.time - startTime)/time);
 			yield return null;
 		}
+		volume = maxVolume;
 	}
 
 	IEnumerator VolumeDown(float time, float startVolume)  {

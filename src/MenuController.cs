@@ -71,6 +71,11 @@ public class MenuController : MonoBehaviour {
 					GameObject go = GameObject.Find(hit.transform.name);
 					go.SendMessage("ButtonPress");
 				}
+				if(hit.collider != null && hit.collider.tag == "levelButton") {
+					Debug.Log("object clicked: " + hit.transform.name);
+					GameObject go = GameObject.Find(hit.transform.name);
+					go.SendMessage("SelectLevel");
+				}
 				if(hit.collider != null && hit.collider.name == "CloseButton") {
 					Debug.Log("object clicked: " + hit.transform.name);
 					HideRateMessage();

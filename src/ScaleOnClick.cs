@@ -47,7 +47,10 @@ public class ScaleOnClick : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
+		if(GameManager.Manager().showFBMessage){
+			GameManager.Manager().showFBMessage = false;
+			ShowRateWindow();
+		}
 	}
 	
 	void PlayClickSound(){

@@ -68,7 +68,11 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Bounds bounds { get; private set; }
-		public Sprite(float width, float height) { bounds = new Bounds(Vector3.zero, new Vector3(width, height, 0)); }
+		public Sprite(float width, float height)
+		{
+			name = "blank";
+			bounds = new Bounds(Vector3.zero, new Vector3(width, height, 0));
+		}
 	}
 
 	public class SpriteRenderer : Renderer

@@ -10,6 +10,7 @@ static partial class Scenes
 	{
 		Engine.Register("Paralax", Menu);
 		Engine.Register(Title, TitleScreen);
+		RegisterRaces();
 	}
 
 	static GameObject Make(string name, float x, float y, float z = 0, Transform parent = null)

@@ -76,6 +76,9 @@ public class EndMenuController : MonoBehaviour {
 
 		gameController = GameObject.Find("GameControllerObject");
 		audioControllerObject = GameObject.Find("AudioController");
+		GUIMessage = GameObject.Find("GUIMessage");
+		Frame = GUIMessage.transform.Find("Frame").gameObject;
+		msg = GameObject.Find("TutorialText");
 
 		blackSpriteRenderer = black.GetComponent<SpriteRenderer>();
 		transparentBlack = blackSpriteRenderer.color;
@@ -245,6 +248,9 @@ public class EndMenuController : MonoBehaviour {
 			} else if (hit.collider != null && hit.collider.name == "NextButton") {
 				Debug.Log("object clicked: " + hit.transform.name);
 				LevelData nextLevel = GameManager.Manager().getNextLevel();
+				if(nextLevel == null) {
+					return;
+				}
 				Debug.Log ("next level: " + nextLevel.levelName);
 				if(lastLevel && nextLevel.unlocked) {
 					GameManager.Manager().showFBMessage = true;
@@ -320,7 +326,8 @@ public class EndMenuController : MonoBehaviour {
 		}
 
 		menuButton.gameObject.transform.position = CalcRelPos(menuPos, center, worldScreenWidth, worldScreenHeight);
-		if(GameManager.Manager().getNextLevel().unlocked) {
+		LevelData nextLevel = GameManager.Manager().getNextLevel();
+		if(nextLevel != null && nextLevel.unlocked) {
 			EnableButton(nextButton);
 		} else {
 			DisableButton(nextButton);

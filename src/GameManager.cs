@@ -86,8 +86,7 @@ public class GameManager {
 					Debug.Log(ld.levelName + ": score: " + ld.bestScore);
 				}
 				
-				// bestTime keeps the larger time, not the smaller one.
-				if(ld.bestTime < time){
+				if(ld.bestTime == 0 || time < ld.bestTime){
 					ld.bestTime = time;
 					Debug.Log(ld.levelName + ": time: " + ld.bestTime);
 				}
@@ -102,15 +101,13 @@ public class GameManager {
 					}
 				}
 			}
-			// This sits inside the loop, so the data is saved and the leaderboard is reported once
-			// for every level in the list, not only for the matching one.
-			Save();
-			if(SocialController.isAuthenticated){
-				// The leaderboard value is the sum of the best scores across all levels.
-				Social.ReportScore(sumScore(), SocialController.leaderBoardId, delegate(bool success) {
-					Debug.Log(success ? ("Reported score ("+sumScore()+") successfully") : "Failed to report score");
-				});
-			}
+		}
+		Save();
+		if(SocialController.isAuthenticated){
+			// The leaderboard value is the sum of the best scores across all levels.
+			Social.ReportScore(sumScore(), SocialController.leaderBoardId, delegate(bool success) {
+				Debug.Log(success ? ("Reported score ("+sumScore()+") successfully") : "Failed to report score");
+			});
 		}
 	}
 

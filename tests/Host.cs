@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -51,4 +53,51 @@ static class Host
 			return output;
 		}
 	}
+
+	/// <summary>A data folder whose save has the tutorial passed.</summary>
+	public static string Passed(Action<PlayerData> change = null)
+	{
+		return Saved(data =>
+		{
+			data.tutorialPassed = true;
+			if (change != null) change(data);
+		});
+	}
+
+	/// <summary>The saved data that the game left in the folder, read by its own GameManager.</summary>
+	public static GameManager Load(string data)
+	{
+		Application.persistentDataPath = data;
+		GameManager manager = new GameManager();
+		manager.Load();
+		return manager;
+	}
+
+	/// <summary>A value that the last "show" of the object printed: "active", "position", a member,
+	/// or "Component.member".</summary>
+	public static string Shown(string output, string name, string member)
+	{
+		string[] lines = output.Split('\n');
+		int start = Array.FindLastIndex(lines, l => l.StartsWith(name + ": active="));
+		Assert.True(start >= 0, "no show of " + name + " in:\n" + output);
+		string component = member.Contains(".") ? "  " + member.Split('.')[0] + ":" : "";
+		member = member.Contains(".") ? member.Split('.')[1] : member;
+		for (int i = start; i < lines.Length && (i == start || lines[i].StartsWith("  ")); i++)
+		{
+			if (i > start && !lines[i].StartsWith(component)) continue;
+			Match m = Regex.Match(lines[i], " " + member + @"=(\([^)]*\)|\S+)");
+			if (m.Success) return m.Groups[1].Value.TrimEnd('\r');
+		}
+		throw new Xunit.Sdk.XunitException(member + " not shown for " + name + " in:\n" + output);
+	}
+
+	public static float X(string vector) { return Coordinate(vector, 0); }
+	public static float Y(string vector) { return Coordinate(vector, 1); }
+
+	static float Coordinate(string vector, int index)
+	{
+		return float.Parse(vector.Trim('(', ')').Split(',')[index], System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	public static int Count(string output, string text) { return Regex.Matches(output, Regex.Escape(text)).Count; }
 }

@@ -160,6 +160,7 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1;
 		public string state { get { return current == null ? null : current.state; } }
+		public Dictionary<string, bool> parameters { get { return bools; } }
 
 		public void AddClip(string state, string condition, bool when, float length, params (float time, string method)[] events)
 		{

@@ -115,10 +115,11 @@ static class Program
 		Input.SetTouches();
 	}
 
-	/// <summary>The object's active state and position, and each component's public fields and properties.</summary>
+	/// <summary>The object (an active one first) with its active state and position, and each component's
+	/// public fields and properties.</summary>
 	static void Show(string name)
 	{
-		GameObject go = Engine.Lookup(name);
+		GameObject go = GameObject.Find(name) ?? Engine.Lookup(name);
 		if (go == null)
 		{
 			Console.WriteLine("No object " + name);
@@ -149,6 +150,6 @@ static class Program
 			foreach (object item in (IEnumerable)value) items += (items == "" ? "" : ", ") + Format(item);
 			return "[" + items + "]";
 		}
-		return value == null ? "null" : Convert.ToString(value, CultureInfo.InvariantCulture);
+		return value == null ? "null" : Convert.ToString(value, CultureInfo.InvariantCulture).Replace("\n", "\\n");
 	}
 }

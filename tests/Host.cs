@@ -85,8 +85,8 @@ static class Host
 		for (int i = start; i < lines.Length && (i == start || lines[i].StartsWith("  ")); i++)
 		{
 			if (i > start && !lines[i].StartsWith(component)) continue;
-			Match m = Regex.Match(lines[i], " " + member + @"=(\([^)]*\)|\S+)");
-			if (m.Success) return m.Groups[1].Value.TrimEnd('\r');
+			Match m = Regex.Match(lines[i], " " + member + @"=(.*?)(?= \w+=|\r?$)");
+			if (m.Success) return m.Groups[1].Value;
 		}
 		throw new Xunit.Sdk.XunitException(member + " not shown for " + name + " in:\n" + output);
 	}

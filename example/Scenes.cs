@@ -80,6 +80,7 @@ static partial class Scenes
 		layout.leaderboardRelativePos = new Vector3(0.85f, -0.75f, -1);
 		CameraSwipe swipe = cam.AddComponent<CameraSwipe>();
 		swipe.smooth = 1 / 72f;
+		swipe.stopSmooth = 50;
 
 		GameObject ads = Engine.Prefab("AdController");
 		AdController adController = ads.AddComponent<AdController>();

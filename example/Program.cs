@@ -10,6 +10,10 @@ using UnityEngine;
 
 static class Program
 {
+	/// <summary>A touch that is still down; the next command's first frame lifts it, so that a
+	/// show right after a tap or hold sees it held.</summary>
+	static Vector2? down;
+
 	static int Main(string[] args)
 	{
 		string scene = "Paralax", data = Path.Combine(Path.GetTempPath(), "game-data");
@@ -35,6 +39,12 @@ static class Program
 		Console.WriteLine("> " + line);
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		string rest = string.Join(" ", w, 1, w.Length - 1);
+		if (w[0] != "show" && down != null)
+		{
+			Frame(TouchPhase.Ended, down.Value, Vector2.zero);
+			Input.SetTouches();
+			down = null;
+		}
 		switch (w[0])
 		{
 			case "wait":
@@ -96,8 +106,7 @@ static class Program
 		if (at == null) return;
 		Frame(TouchPhase.Began, at.Value, Vector2.zero);
 		for (int i = 1; i < frames; i++) Frame(TouchPhase.Stationary, at.Value, Vector2.zero);
-		Frame(TouchPhase.Ended, at.Value, Vector2.zero);
-		Input.SetTouches();
+		down = at;
 	}
 
 	static void Swipe(Vector2? from, Vector2? to, int frames)
@@ -111,8 +120,7 @@ static class Program
 			at += step;
 			Frame(TouchPhase.Moved, at, step);
 		}
-		Frame(TouchPhase.Ended, at, Vector2.zero);
-		Input.SetTouches();
+		down = at;
 	}
 
 	/// <summary>The object (an active one first) with its active state and position, and each component's

@@ -7,6 +7,8 @@ using UnityEngine;
 static partial class Scenes
 {
 	public const string LastLevelWithNext = "Level6";
+	public const string WheelCarScene = "WheelCar";
+	public const string BouncyCarScene = "BouncyCar";
 
 	static void RegisterRaces()
 	{
@@ -15,6 +17,8 @@ static partial class Scenes
 			string level = "Level" + i;
 			Engine.Register(level, () => Race(level, Car));
 		}
+		Engine.Register(WheelCarScene, () => Race(WheelCarScene, WheelCar));
+		Engine.Register(BouncyCarScene, () => Race(BouncyCarScene, BouncyCar));
 	}
 
 	static BoxCollider Box(GameObject go, float width, float height, bool trigger = false)
@@ -64,10 +68,10 @@ static partial class Scenes
 		foreach (string name in new[] { "front_rim_02", "polySurface6", "WheelTurn2" }) Make(name, -0.3f, 0, 0.3f, car.transform);
 		Make("CenterOfMass", 0, 0, 0, car.transform);
 		GameObject left = Make("SideColliderLeft", -0.5f, 0, 0, car.transform);
-		Box(left, 0.4f, 0.4f, true).size = new Vector3(0.4f, 0.4f, 1);
+		Box(left, 0.4f, 0.4f, true);
 		left.AddComponent<SideCollider>().isLeftSide = true;
 		GameObject right = Make("SideColliderRight", 0.5f, 0, 0, car.transform);
-		Box(right, 0.4f, 0.4f, true).size = new Vector3(0.4f, 0.4f, 1);
+		Box(right, 0.4f, 0.4f, true);
 		right.AddComponent<SideCollider>().isLeftSide = false;
 		return car;
 	}
@@ -79,8 +83,51 @@ static partial class Scenes
 		GameObject car = Make("car_fbx", -16, -3);
 		car.tag = "Player";
 		car.transform.rotation = Quaternion.Euler(0, 90, 90);
-		Box(car, 0.8f, 0.8f).size = new Vector3(0.8f, 0.8f, 1);
+		Box(car, 0.8f, 0.8f);
 		Box2D(car, 0.8f, 0.8f);
+		return car;
+	}
+
+	/// <summary>The car driven through WheelColliders. There are no wheel physics here, so the host sets
+	/// it rolling toward the outer wall; it moves once released.</summary>
+	static GameObject WheelCar()
+	{
+		GameObject car = CarBody();
+		Rigidbody body = car.AddComponent<Rigidbody>();
+		body.isKinematic = true;
+		body.velocity = new Vector3(0, -2, 0);
+		car.AddComponent<AudioSource>();
+		car.AddComponent<PushCar>();
+		CarController drive = car.AddComponent<CarController>();
+		string[] names = { "WheelFrontLeft", "WheelFrontRight", "WheelRearLeft", "WheelRearRight" };
+		Transform[] wheels = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject wheel = Make(names[i], i % 2 == 0 ? 0.3f : -0.3f, 0, i < 2 ? 0.3f : -0.3f, car.transform);
+			wheel.AddComponent<WheelCollider>();
+			Box(wheel, 0.3f, 0.3f);
+			wheel.AddComponent<LeftWheelCollides>().isLeftWheel = i % 2 == 0;
+			if (i % 2 == 1) wheel.AddComponent<RightWheelCollides>();
+			wheels[i] = wheel.transform;
+		}
+		drive.frontWheels = new[] { wheels[0], wheels[1] };
+		drive.rearWheels = new[] { wheels[2], wheels[3] };
+		return car;
+	}
+
+	/// <summary>The 2D car, pushed along its local -x, which the rotation lays along +x, with the track
+	/// borders that brake it: a trigger and a solid one across the lower lane.</summary>
+	static GameObject BouncyCar()
+	{
+		GameObject car = CarBody();
+		car.transform.rotation = Quaternion.Euler(0, 0, 180);
+		car.AddComponent<Rigidbody2D>();
+		car.AddComponent<AudioSource>();
+		car.AddComponent<CarControllerBouncy>();
+		Trigger("BorderTrigger", -6, -3, 0.5f, 5).AddComponent<CarTrackColliderBouncy>();
+		GameObject solid = Make("BorderSolid", 4, -3);
+		Box2D(solid, 0.5f, 5);
+		solid.AddComponent<CarTrackColliderBouncy>();
 		return car;
 	}
 

@@ -240,9 +240,7 @@ public class CarController : MonoBehaviour {
 			wheel_front_0.steerAngle = (float)steer;
 			wheel_front_1.steerAngle = (float)steer;
 
-			// This is the squared speed. With maxSpeed 30, torque cuts out at about 5.48 units/s,
-			// the square root of 30.
-			currentSpeed = rigidbody.velocity.sqrMagnitude;
+			currentSpeed = rigidbody.velocity.magnitude;
 
 
 			if (currentSpeed < maxSpeed) {
@@ -378,7 +376,7 @@ public class CarController : MonoBehaviour {
 	}
 	
 	private WheelCollider getRearWheelColliders(int n) {
-		return frontWheels[n].gameObject.GetComponent(typeof(WheelCollider)) as WheelCollider;
+		return rearWheels[n].gameObject.GetComponent(typeof(WheelCollider)) as WheelCollider;
 		
 	}
 

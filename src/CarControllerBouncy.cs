@@ -10,9 +10,13 @@ public class CarControllerBouncy : MonoBehaviour {
 	public float torque = -10f;
 	private Rigidbody2D body;
 	private bool clickHappening = false;
+	private Vector3 startPos;
+	private Quaternion startRot;
 	
 	void Start () {
 		body = gameObject.GetComponent<Rigidbody2D>();
+		startPos = transform.position;
+		startRot = transform.rotation;
 	}
 
 	IEnumerator waitSecondsAndInvertFreeze(int i)
@@ -23,6 +27,9 @@ public class CarControllerBouncy : MonoBehaviour {
 	}
 
 	void Respawn() {
+		transform.position = startPos;
+		transform.rotation = startRot;
+		Brake();
 	}
 	
 	void FixedUpdate () {
@@ -41,6 +48,8 @@ public class CarControllerBouncy : MonoBehaviour {
 
 	void Brake()
 	{
+		body.velocity = Vector2.zero;
+		body.angularVelocity = 0;
 	}
 
 	void checkMouseButtonState()

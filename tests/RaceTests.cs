@@ -23,7 +23,7 @@ public class RaceTests
 	{
 		string data = NewData();
 		string output = Play("Level1", data, "wait 0.5", "show CountDown", "show GUIMessage",
-			"tap 640 360", "wait 0.7", "show TutorialText", "tap 640 360", "show Tutorial", "show CountDown",
+			"tap 640 360", "wait 0.7", "show TutorialText", "tap 640 360", "wait 0.1", "show Tutorial", "show CountDown",
 			"wait 5", "wait 2.4", "hold 640 360 0.86", "wait 4");
 
 		Assert.Contains("StartPopUp called", output);
@@ -175,7 +175,7 @@ public class RaceTests
 	[Fact]
 	public void RestartPutsEverythingBackFromTheButtonAndFromTheOffTrackTrigger()
 	{
-		string output = Play("Level1", Passed(), Then(new[] { "wait 7.4", "hold 640 360 0.86", "wait 1.2", "tap RestartButton" },
+		string output = Play("Level1", Passed(), Then(new[] { "wait 7.4", "hold 640 360 0.86", "wait 1.2", "tap RestartButton", "wait 0.02" },
 			"show car_fbx", "show Camera", "show Star1", "show StartLine", "show HUDScore", "show HUD", "wait 4.5"));
 		string[] parts = output.Split("> tap RestartButton");
 

@@ -1,6 +1,7 @@
 // The host: plays the engine player's part for the game. It sets the screen and the data folder,
 // registers the scene builders, loads the first scene, then runs frames from input lines:
 // wait S, tap X Y | tap NAME, hold X Y S | hold NAME S, swipe X1 Y1 X2 Y2 S, show NAME; # skips a line.
+// A touch is lifted in the first frame of the next command other than show.
 using System;
 using System.Collections;
 using System.Globalization;

@@ -28,7 +28,7 @@ public class LevelLoader : MonoBehaviour {
 		}
 		// The inspector value is always replaced by the "click" clip from Resources.
 		clickSound = Resources.Load("click") as AudioClip;
-
+		
 		LevelData level = GameManager.Manager().GetLevelData(levelName);
 		if(level.unlocked){
 			Enable();

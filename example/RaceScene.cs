@@ -56,9 +56,7 @@ static partial class Scenes
 	{
 		GameObject car = CarBody();
 		car.AddComponent<Rigidbody>().isKinematic = true;
-		AudioSource engine = car.AddComponent<AudioSource>();
-		engine.clip = new AudioClip("engine");
-		engine.playOnAwake = false;
+		Source(car, "engine");
 		CarControllerWithoutPhysics drive = car.AddComponent<CarControllerWithoutPhysics>();
 		drive.maxSpeed = 10;
 		drive.acceleration = 0.5f;

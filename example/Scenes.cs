@@ -36,6 +36,14 @@ static partial class Scenes
 		return box;
 	}
 
+	/// <summary>An audio source that plays its clip only when the game says so.</summary>
+	static void Source(GameObject go, string clip)
+	{
+		AudioSource source = go.AddComponent<AudioSource>();
+		source.clip = new AudioClip(clip);
+		source.playOnAwake = false;
+	}
+
 	/// <summary>A sprite with a 2D box of the same size.</summary>
 	static GameObject Button(string name, float x, float y, float z = -1, Transform parent = null, string tag = "Untagged")
 	{
@@ -59,9 +67,7 @@ static partial class Scenes
 	{
 		Make("GameManager", 0, 0).AddComponent<SocialController>();
 		GameObject audio = Make("AudioController", 0, 0);
-		AudioSource music = audio.AddComponent<AudioSource>();
-		music.clip = new AudioClip("music");
-		music.playOnAwake = false;
+		Source(audio, "music");
 		AudioController fader = audio.AddComponent<AudioController>();
 		fader.fadeTime = 1;
 		fader.maxVolume = 0.8f;

@@ -40,8 +40,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? ((Component)target).gameObject;
 			go.transform.root.gameObject.kept = true;
 		}
-
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}
 
 	public sealed class GameObject : Object

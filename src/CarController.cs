@@ -51,15 +51,13 @@ public class CarController : MonoBehaviour {
 		rigidbody.centerOfMass = newcenter;
 		startPos = transform.position;
 		startRot = transform.rotation;
-		// freeze is true at this point, so the coroutine's toggle sets it to false once the wait
-		// ends.
+		// The coroutine sets freeze to false once the wait ends.
 		StartCoroutine(waitSecondsAndInvertFreeze(1));
 	}
 
 	/// <summary>
-	/// This toggles freeze instead of setting it. Every caller sets freeze to true first, so each
-	/// call unfreezes the car. It also clears the brake torque that Respawn applies and hands the
-	/// body back to physics.
+	/// Unfreezes the car, even when several calls are pending. It also clears the brake torque that
+	/// Respawn applies and hands the body back to physics.
 	/// </summary>
 	IEnumerator waitSecondsAndInvertFreeze(int i)
 	{
@@ -72,7 +70,7 @@ public class CarController : MonoBehaviour {
 		wheel_rear_0.brakeTorque = 0;
 		wheel_rear_1.brakeTorque = 0;
 		rigidbody.isKinematic = false;
-		freeze = !freeze;
+		freeze = false;
 	}
 	
 	void OnGUI(){

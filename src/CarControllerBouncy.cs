@@ -10,6 +10,7 @@ public class CarControllerBouncy : MonoBehaviour {
 	public float torque = -10f;
 	private Rigidbody2D body;
 	private bool clickHappening = false;
+	private bool pressPending = false;
 	private Vector3 startPos;
 	private Quaternion startRot;
 	
@@ -17,6 +18,12 @@ public class CarControllerBouncy : MonoBehaviour {
 		body = gameObject.GetComponent<Rigidbody2D>();
 		startPos = transform.position;
 		startRot = transform.rotation;
+	}
+
+	void Update () {
+		if (Input.GetMouseButtonDown (0)) {
+			pressPending = true;
+		}
 	}
 
 	IEnumerator waitSecondsAndInvertFreeze(int i)
@@ -39,9 +46,9 @@ public class CarControllerBouncy : MonoBehaviour {
 		// step.
 		body.AddForce(-1f*force*dir2);
 
-		if (Input.GetMouseButtonDown (0)) {
-			// Torque is applied once per press, only on a step where the button-down frame is
-			// seen.
+		if (pressPending) {
+			// Torque is applied once per press, on the first physics step after it.
+			pressPending = false;
 			body.AddTorque(torque);
 				}
 	}

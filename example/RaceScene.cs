@@ -184,12 +184,13 @@ static partial class Scenes
 		GameObject side = Make("SideMenu", 0, 0);
 		Sprite(Make("Black", 0, 0, -6, side.transform), 17.8f, 10).color = new Color(0, 0, 0, 0.75f);
 		GameObject sideBase = Make("SideMenuBase", 0, 0, -6, side.transform);
-		Sprite(sideBase, 3, 10);
-		foreach (var (name, y) in new[] { ("MenuButton", 2f), ("ReplayButton", 0f), ("PlayButton", -2f) })
+		// Art shorter than the view: the side menu scales the panel up to the view's height.
+		Sprite(sideBase, 1.2f, 4);
+		foreach (var (name, y) in new[] { ("MenuButton", 0.8f), ("ReplayButton", 0f), ("PlayButton", -0.8f) })
 		{
-			GameObject button = Make(name, 0.5f, y, -1, sideBase.transform);
-			Sprite(button, 1, 1);
-			Box2D(button, 1, 1);
+			GameObject button = Make(name, 0.2f, y, -1, sideBase.transform);
+			Sprite(button, 0.4f, 0.4f);
+			Box2D(button, 0.4f, 0.4f);
 		}
 		SideMenuController sideMenu = side.AddComponent<SideMenuController>();
 		sideMenu.menuName = "Paralax";

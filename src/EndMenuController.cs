@@ -124,9 +124,9 @@ public class EndMenuController : MonoBehaviour {
 		}
 
 		if(lastLevel) {
+			GUIMessage.transform.position = new Vector3(cam.transform.position.x, cam.transform.position.y, GUIMessage.transform.position.z);
 			Vector3 pos = cam.WorldToViewportPoint(Frame.transform.position);
 			msg.transform.position = pos;
-			GUIMessage.transform.position = new Vector3(cam.transform.position.x, cam.transform.position.y, GUIMessage.transform.position.z);
 		}
 	}
 

@@ -86,11 +86,11 @@ public class ScaleOnClick : MonoBehaviour {
 		msg.SetActive(true);
 		msg.GetComponent<GUIText>().text = "Having fun with U-turn?\nClick here to rate the app!";
 		RateMsg.SendMessage("StartPopUp");
+		GUIMessage.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, GUIMessage.transform.position.z);
 		// GUIText positions are in viewport space (0..1), so the frame's world position is
 		// converted before placing the text.
 		Vector3 vpPos = Camera.main.WorldToViewportPoint(Frame.transform.position);
 		msg.transform.position = vpPos;
-		GUIMessage.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, GUIMessage.transform.position.z);
 	}
 	
 	

@@ -103,13 +103,14 @@ public class MenuTests
 	{
 		string data = NewData();
 		Play("Paralax", data, "wait 0.1");
-		string output = Play("Paralax", data, "wait 0.1", "tap PlayButton", "wait 0.3", "show GUIMessage", "show GUI Text",
-			"tap CloseButton", "show GUIMessage");
+		string output = Play("Paralax", data, "wait 0.1", "swipe 640 200 500 200 0.1", "tap PlayButton", "show GUI Text",
+			"wait 0.3", "show GUIMessage", "tap CloseButton", "show GUIMessage");
 		string[] parts = output.Split("> tap CloseButton");
 
 		Assert.Contains("StartPopUp called", parts[0]);
 		Assert.Equal("True", Shown(parts[0], "GUIMessage", "active"));
 		Assert.Equal("True", Shown(parts[0], "GUI Text", "active"));
+		Assert.Equal(0.5f, X(Shown(parts[0], "GUI Text", "position")), 2);
 		Assert.Contains("StopPopUp called", parts[1]);
 		Assert.Equal("False", Shown(parts[1], "GUIMessage", "active"));
 	}

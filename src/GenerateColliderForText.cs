@@ -13,12 +13,17 @@ public class GenerateColliderForText : MonoBehaviour {
 
 	void GenerateCollider() {
 		Debug.Log("Generate Collider called");
-		// Each call adds another collider, sized and centred from the label's screen rectangle in
-		// pixels.
-		BoxCollider2D collider = gameObject.AddComponent<BoxCollider2D>();
+		// The first call adds the collider and later ones reuse it. It is sized and centred from
+		// the label's screen rectangle, turned from pixels into this object's local units.
+		BoxCollider2D collider = gameObject.GetComponent<BoxCollider2D>();
+		if(collider == null){
+			collider = gameObject.AddComponent<BoxCollider2D>();
+		}
 		Rect textSize = text.GetScreenRect();
-		collider.center = textSize.center;
-		Vector2 textSizeV2 = new Vector2(textSize.width, textSize.height);
+		Vector3 center = transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(textSize.center));
+		Vector3 corner = transform.InverseTransformPoint(Camera.main.ScreenToWorldPoint(new Vector2(textSize.x, textSize.y)));
+		collider.center = center;
+		Vector2 textSizeV2 = new Vector2((center.x - corner.x)*2, (center.y - corner.y)*2);
 		collider.size = textSizeV2;
 	}
 }

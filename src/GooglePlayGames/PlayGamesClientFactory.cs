@@ -15,7 +15,11 @@ namespace GooglePlayGames
             }
             else
             {
+#if UNITY_ANDROID
                 return new AndroidClient();
+#else
+                return new DummyClient();
+#endif
             }
         }
     }

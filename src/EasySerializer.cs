@@ -23,9 +23,11 @@ public class EasySerializer {
 		
 		BinaryFormatter bf = new BinaryFormatter();
 		bf.Binder = new VersionDeserializationBinder();
-		bf.Serialize(outputStream, serializableObject);
-		
-		outputStream.Close();
+		try {
+			bf.Serialize(outputStream, serializableObject);
+		} finally {
+			outputStream.Close();
+		}
 	}
 	
 	/// <summary>
@@ -54,9 +56,12 @@ public class EasySerializer {
 		
 		BinaryFormatter bf = new BinaryFormatter();
 		bf.Binder = new VersionDeserializationBinder();
-		object obj = bf.Deserialize(inputStream);
-		
-		inputStream.Close();
+		object obj;
+		try {
+			obj = bf.Deserialize(inputStream);
+		} finally {
+			inputStream.Close();
+		}
 		
 		return obj;
 	}

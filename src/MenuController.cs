@@ -61,19 +61,17 @@ public class MenuController : MonoBehaviour {
 				RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position), Vector2.zero);
 				if(hit.collider != null && hit.collider.tag == "toggleButton") {
 					Debug.Log("object clicked: " + hit.transform.name);
-					// The object is looked up again by name, so a duplicate name can send the
-					// message to a different object than the one hit.
-					GameObject go = GameObject.Find(hit.transform.name);
+					GameObject go = hit.transform.gameObject;
 					go.SendMessage("ToggleState");
 				}
 				if(hit.collider != null && hit.collider.tag == "scaleButton") {
 					Debug.Log("object clicked: " + hit.transform.name);
-					GameObject go = GameObject.Find(hit.transform.name);
+					GameObject go = hit.transform.gameObject;
 					go.SendMessage("ButtonPress");
 				}
 				if(hit.collider != null && hit.collider.tag == "levelButton") {
 					Debug.Log("object clicked: " + hit.transform.name);
-					GameObject go = GameObject.Find(hit.transform.name);
+					GameObject go = hit.transform.gameObject;
 					go.SendMessage("SelectLevel");
 				}
 				if(hit.collider != null && hit.collider.name == "CloseButton") {

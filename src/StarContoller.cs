@@ -63,6 +63,7 @@ public class StarContoller : MonoBehaviour {
 	void Reset(){
 		alive = true;
 		enabled = true;
+		transform.position = new Vector3(transform.position.x, transform.position.y, z);
 		anim.SetBool("starAlive", alive);
 		anim.SetBool("reachable", enabled);
 		this.gameObject.GetComponent<SpriteRenderer>().enabled = true;

@@ -64,7 +64,7 @@ public class SideMenuController : MonoBehaviour {
 	void SlideIn(){
 		// Moves right by 75% of the panel's scaled width, measured from where the panel
 		// currently is.
-		Vector3 inPos = new Vector3(SideMenuBase.transform.position.x+SideMenuBase.GetComponent<SpriteRenderer>().sprite.bounds.size.x*SideMenuBase.transform.localScale.x*0.75f , SideMenuBase.transform.position.y, SideMenuBase.transform.position.z);
+		Vector3 inPos = new Vector3(SideMenuBase.transform.position.x+SideMenuBase.GetComponent<SpriteRenderer>().bounds.size.x*0.75f , SideMenuBase.transform.position.y, SideMenuBase.transform.position.z);
 		Hashtable tween = iTween.Hash("from", SideMenuBase.transform.position.x, "to", inPos.x, "time", fadeTime, "onupdate", "UpdateMenuPos");
 		iTween.ValueTo(gameObject, tween);
 	}
@@ -103,8 +103,8 @@ public class SideMenuController : MonoBehaviour {
 		SideMenuBase.transform.localScale = new Vector3(nsh, nsh, SideMenuBase.transform.localScale.z);
 		// Bottom-left of the view in world space; only its x is used.
 		Vector3 corner = cam.ViewportToWorldPoint(new Vector3(0, 0, cam.nearClipPlane));
-		// Places the panel centre half a scaled sprite width left of the screen edge.
-		float nx = corner.x - SideMenuBase.GetComponent<SpriteRenderer>().sprite.bounds.size.x*nsh/2;
+		// Places the panel centre half its scaled width left of the screen edge.
+		float nx = corner.x - SideMenuBase.GetComponent<SpriteRenderer>().bounds.size.x/2;
 		float ny = cam.transform.position.y;
 		SideMenuBase.transform.position = new Vector3(nx, ny, SideMenuBase.transform.position.z);
 		Debug.Log("ResizeAndPositionSideMenu");

@@ -88,7 +88,6 @@ public class CarControllerWithoutPhysics : MonoBehaviour {
 		frontWheel2 = GameObject.Find ("front_rim_02");
 		initspeed = speed;
 		pause = true;
-		bool tutso = false;
 		gear = 0;
 		pos = gameObject.transform.position;
 		rot = gameObject.transform.rotation;
@@ -128,7 +127,6 @@ public class CarControllerWithoutPhysics : MonoBehaviour {
 
 	void Respawn()
 	{		
-		bool tutso = false;
 		pause = false;
 		gear = 0;
 		gameObject.transform.position = pos;

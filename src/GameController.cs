@@ -38,7 +38,7 @@ public class GameController : MonoBehaviour {
 		// level up by this name.
 		GameManager.Manager().currentLevel = levelName;
 
-		AdController = GameObject.Find("AdController") as GameObject;
+		AdController = GameObject.Find("AdController");
 
 		if(AdController != null){
 			AdController.SendMessage("RequestInterstitial");
@@ -46,15 +46,15 @@ public class GameController : MonoBehaviour {
 		}
 
 
-		car = GameObject.Find("car_fbx") as GameObject;
-		cam = GameObject.Find ("Camera") as GameObject;
-		EndMenu = GameObject.Find("EndMenu") as GameObject;
-		HUD = GameObject.Find("HUD") as GameObject;
-		SideMenu = GameObject.Find("SideMenu") as GameObject;
-		CountDown = GameObject.Find("CountDown") as GameObject;
-		AudioController = GameObject.Find("AudioController") as GameObject;
-		Tutorial = GameObject.Find("Tutorial") as GameObject;
-		GUIMessage = GameObject.Find("GUIMessage") as GameObject;
+		car = GameObject.Find("car_fbx");
+		cam = GameObject.Find ("Camera");
+		EndMenu = GameObject.Find("EndMenu");
+		HUD = GameObject.Find("HUD");
+		SideMenu = GameObject.Find("SideMenu");
+		CountDown = GameObject.Find("CountDown");
+		AudioController = GameObject.Find("AudioController");
+		Tutorial = GameObject.Find("Tutorial");
+		GUIMessage = GameObject.Find("GUIMessage");
 		if(GUIMessage != null){
 			GUIMessage.SetActive(false);
 			Transform t = GUIMessage.transform.Find("Frame");
@@ -62,7 +62,7 @@ public class GameController : MonoBehaviour {
 				Frame = t.gameObject;
 			}
 		}
-		msg = GameObject.Find("TutorialText") as GameObject;
+		msg = GameObject.Find("TutorialText");
 		if(msg != null){
 			msg.SetActive(false);
 		}
@@ -315,19 +315,19 @@ public class GameController : MonoBehaviour {
 		}
 		SideMenu.SendMessage("Reset");
 
-		GameObject endLine = GameObject.Find("EndLine") as GameObject;
+		GameObject endLine = GameObject.Find("EndLine");
 		if(endLine != null){
 			Debug.Log ("endLine reset");
 			endLine.SendMessage("Reset");
 		}
 
-		GameObject startLine = GameObject.Find("StartLine") as GameObject;
+		GameObject startLine = GameObject.Find("StartLine");
 		if(startLine!= null){
 			Debug.Log("StartLine reset");
 			startLine.SendMessage("Reset");
 		}
 
-		GameObject toggleBox = GameObject.Find("ToggleBox") as GameObject;
+		GameObject toggleBox = GameObject.Find("ToggleBox");
 		if(toggleBox != null){
 			Debug.Log("Togglebox reached");
 			toggleBox.SendMessage("Reset");

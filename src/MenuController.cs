@@ -18,7 +18,7 @@ public class MenuController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		AdController = GameObject.Find("AdController") as GameObject;
+		AdController = GameObject.Find("AdController");
 
 		// The ad controller is reused when it already exists, so a single instance is kept across
 		// menu visits. It is created from the prefab only on the first visit.
@@ -30,9 +30,9 @@ public class MenuController : MonoBehaviour {
 		}
 
 		SocialControllerObject = GameObject.Find("GameManager");
-		GUIMessage = GameObject.Find ("GUIMessage") as GameObject;
-		msg = GameObject.Find ("GUI Text") as GameObject;
-		RateMsg = GameObject.Find("RateMsg") as GameObject;
+		GUIMessage = GameObject.Find ("GUIMessage");
+		msg = GameObject.Find ("GUI Text");
+		RateMsg = GameObject.Find("RateMsg");
 
 		// The start count is saved immediately, but the showLogin = false set below is only saved
 		// on a later Save.

@@ -145,8 +145,7 @@ public class EndMenuController : MonoBehaviour {
 	}
 
 	public void FadeInBlackScreen() {
-		Color tmp = new Color(transparentBlack.r, transparentBlack.g, transparentBlack.b, 0);
-		blackSpriteRenderer.color = tmp;
+		blackSpriteRenderer.color = new Color(transparentBlack.r, transparentBlack.g, transparentBlack.b, 0);
 		StartCoroutine(FadingIn(backgroundFadeInTime));
 	}
 

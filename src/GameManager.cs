@@ -114,8 +114,7 @@ public class GameManager {
 	int sumScore(){
 		int total = 0;
 		for(int i = 0; i < data.levels.Count; i++){
-			LevelData tmp = data.levels[i];
-			total += tmp.bestScore;
+			total += data.levels[i].bestScore;
 		}
 		return total;
 	}

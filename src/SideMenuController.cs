@@ -70,10 +70,9 @@ public class SideMenuController : MonoBehaviour {
 	}
 
 	void SlideOut(){
-		Vector3 inPos = outPos;
 		// Returns to the position stored by the last resize; the game resumes only when the slide
 		// completes, not when Play is pressed.
-		Hashtable tween = iTween.Hash("from", SideMenuBase.transform.position.x, "to", inPos.x, "time", fadeTime, "onupdate", "UpdateMenuPos", "oncomplete", "SlideOutComplete");
+		Hashtable tween = iTween.Hash("from", SideMenuBase.transform.position.x, "to", outPos.x, "time", fadeTime, "onupdate", "UpdateMenuPos", "oncomplete", "SlideOutComplete");
 		iTween.ValueTo(gameObject, tween);
 	}
 	void SlideOutComplete(){
